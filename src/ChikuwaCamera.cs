@@ -45,6 +45,8 @@ public class ChikuwaCamera : MonoBehaviour {
 	public static bool cameraResetFlag = false;
 
 	public static int changeItemNo = 0;
+	public static int stageMainNo = 0;
+	public static int MaxStageNo = 3; // one per stage label
 	static float addmovex = 0f, addmovey = 0f, adddistance = 0f;
 	static float adddiffx, adddiffy;
 	Vector3 vx = Vector3.zero;
@@ -375,6 +377,7 @@ public class ChikuwaCamera : MonoBehaviour {
 		// snack objects hidden.
 		mainCase = 1;
 		pakuFlag = 2;
+		stageMainNo = 0;
 		
 		chikuwa3.SetActiveRecursively(false);
 		chikuwa2.SetActiveRecursively(false);

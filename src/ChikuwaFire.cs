@@ -39,7 +39,7 @@ public class ChikuwaFire : MonoBehaviour
     // Update is called once per frame
     void Update ()
 		{
-			if (game_MeshMorpher.gamePlayMode == 1 && !game_MeshMorpher.damegaFlag)
+			if (EatCountGUI.playMode == 1 && !MeshMorpher.damegaFlag)
 				{
 			
 					ctime += Time.deltaTime;
@@ -101,13 +101,11 @@ public class ChikuwaFire : MonoBehaviour
 				//超高下の時はtrueからfalseへ
 				hammerFlag = false;
 				
-				// Any count above 19 also exceeds 9, so the first branch always wins for counts of
-				// 10 and more.
-				if(game_EatChikuwa.ChikuwaEatCount > 9){
-					
-				}else if(game_EatChikuwa.ChikuwaEatCount > 19){
+				if(EndChikuwa.ChikuwaEatCount > 19){
 					
 					defPos.y -= 1.4f;
+				}else if(EndChikuwa.ChikuwaEatCount > 9){
+					
 				}else{ 
 					
 					defPos.y += 1.4f;
@@ -115,32 +113,32 @@ public class ChikuwaFire : MonoBehaviour
 				
 				hoge = (GameObject) Instantiate(target2,defPos,transform.rotation);
 				
-				if(game_EatChikuwa.ChikuwaEatCount > 9){
-					hoge.rigidbody.mass = 2.0f;
-					
-				}else if(game_EatChikuwa.ChikuwaEatCount > 19){
+				if(EndChikuwa.ChikuwaEatCount > 19){
 					hoge.rigidbody.mass = 1.0f;
+					
+				}else if(EndChikuwa.ChikuwaEatCount > 9){
+					hoge.rigidbody.mass = 2.0f;
 					
 				}else{ 
 					
 				}
 			}else{
-				if(game_EatChikuwa.ChikuwaEatCount > 9){
-					
-					defPos.y -= 0.6f;
-				}else if(game_EatChikuwa.ChikuwaEatCount > 19){
+				if(EndChikuwa.ChikuwaEatCount > 19){
 					
 					defPos.y -= 1.4f;
+				}else if(EndChikuwa.ChikuwaEatCount > 9){
+					
+					defPos.y -= 0.6f;
 				}else{ 
 				}
 				
 				hoge = (GameObject) Instantiate(target,defPos,transform.rotation);
 				
-				if(game_EatChikuwa.ChikuwaEatCount > 9){
-					hoge.rigidbody.mass = 1.5f;
-					
-				}else if(game_EatChikuwa.ChikuwaEatCount > 19){
+				if(EndChikuwa.ChikuwaEatCount > 19){
 					hoge.rigidbody.mass = 1.0f;
+					
+				}else if(EndChikuwa.ChikuwaEatCount > 9){
+					hoge.rigidbody.mass = 1.5f;
 					
 				}else{ 
 				}

@@ -124,7 +124,7 @@ public class EatCountGUI : MonoBehaviour
     {
         int time_int = 0;
         // Stages 0 and 1 use the 30 second limit; later stages use 45 seconds.
-        if (game_ChikuwaCamera_part1.stageMainNo <= 1)
+        if (ChikuwaCamera.stageMainNo <= 1)
         {
             if (playMode == 1)
             {
@@ -152,9 +152,9 @@ public class EatCountGUI : MonoBehaviour
             time_int = (int)(game_count_time_2 - time_scale);
         }
 
-        // Negative time clamps to 0 and switches to result mode just once, since later frames see
-        // playMode 2.
-        if (time_int < 0)
+        // Time at or below 0 (four touches set it to 0) clamps to 0 and switches to result mode
+        // just once, since later frames see playMode 2.
+        if (time_int <= 0)
         {
             time_int = 0;
             if (playMode != 3 && playMode != 2)
@@ -192,31 +192,31 @@ public class EatCountGUI : MonoBehaviour
                 if (scoreCountTime >= 0.1f)
                 {
                     scoreCountTime = 0.0f;
-                    if (game_EndChikuwa_part1.ChikuwaEatCount > 0)
+                    if (EndChikuwa.ChikuwaEatCount > 0)
                     {
-                        game_EndChikuwa_part1.ChikuwaEatCount_total += 1;
+                        EndChikuwa.ChikuwaEatCount_total += 1;
                         // The high score is only saved on the last two stages, comparing against
                         // the running total.
-                        if (game_ChikuwaCamera_part1.stageMainNo > game_ChikuwaCamera_part1.MaxStageNo - 2)
+                        if (ChikuwaCamera.stageMainNo > ChikuwaCamera.MaxStageNo - 2)
                         {
-                            if (hiscore < game_EndChikuwa_part1.ChikuwaEatCount_total)
+                            if (hiscore < EndChikuwa.ChikuwaEatCount_total)
                             {
-                                hiscore = game_EndChikuwa_part1.ChikuwaEatCount_total;
+                                hiscore = EndChikuwa.ChikuwaEatCount_total;
                                 PlayerPrefs.SetInt("hisocre", hiscore);
                             }
                         }
                     }
                     // Decrements even at 0, then clamps, so an empty round still reaches the Next
                     // button on the first tick.
-                    game_EndChikuwa_part1.ChikuwaEatCount -= 1;
-                    if (game_EndChikuwa_part1.ChikuwaEatCount <= 0)
+                    EndChikuwa.ChikuwaEatCount -= 1;
+                    if (EndChikuwa.ChikuwaEatCount <= 0)
                     {
-                        game_EndChikuwa_part1.ChikuwaEatCount = 0;
+                        EndChikuwa.ChikuwaEatCount = 0;
                         showNextButton = true;
                         SetOrderTransMain(-1);
                         // Stages before the last offer Next Stage; the last offers a return to the
                         // title.
-                        if (game_ChikuwaCamera_part1.stageMainNo < game_ChikuwaCamera_part1.MaxStageNo - 1)
+                        if (ChikuwaCamera.stageMainNo < ChikuwaCamera.MaxStageNo - 1)
                         {
                             StartStageUI.enabled = true;
                             StartStageUI.color = Color.white;
@@ -235,7 +235,7 @@ public class EatCountGUI : MonoBehaviour
             }
         }
 
-        int score = game_EndChikuwa_part1.ChikuwaEatCount;
+        int score = EndChikuwa.ChikuwaEatCount;
         // Scores are capped at 999 because only three digit sprites exist; num_1 is always 0 here.
         if (score > 999)
         {
@@ -253,7 +253,7 @@ public class EatCountGUI : MonoBehaviour
 
         if (playMode == 2 && Time.time - tenmetsuCount >= 2.0f)
         {
-            score = game_EndChikuwa_part1.ChikuwaEatCount_total;
+            score = EndChikuwa.ChikuwaEatCount_total;
             if (score > 999)
             {
                 score = 999;
@@ -303,7 +303,7 @@ public class EatCountGUI : MonoBehaviour
                 countDownInt = 0;
                 playMode = 1;
                 start_time = Time.time;
-                game_ChikuwaCamera_part1.mainCase = 1;
+                ChikuwaCamera.mainCase = 1;
                 game_bgm.audio.Play();
                 StartCountUI.enabled = false;
                 StartCountUI.spriteName = "1";
@@ -346,12 +346,12 @@ public class EatCountGUI : MonoBehaviour
         {
             time_scale = 0.0f;
             playMode = 0;
-            game_MeshMorpher_part1.initFlag = true;
-            game_EndChikuwa_part1.ChikuwaEatCount = 0;
-            game_moveObject_part1.ikResetFlag = true;
-            game_MeshMorpher_part1.morpFlag = true;
-            game_MeshMorpher_part1.morpNo = 0;
-            game_ChikuwaCamera_part1.mainCase = 3;
+            MeshMorpher.initFlag = true;
+            EndChikuwa.ChikuwaEatCount = 0;
+            moveObject.ikResetFlag = true;
+            MeshMorpher.morpFlag = true;
+            MeshMorpher.morpNo = 0;
+            ChikuwaCamera.mainCase = 3;
             gameStartFlag = true;
             spGameModeFlag = false;
             tenmetsuCount = 0.0f;
@@ -460,7 +460,7 @@ public class EatCountGUI : MonoBehaviour
                 sp_flag = false;
                 spGameModeFlag = true;
                 tenmetsuCount = Time.time;
-                if (game_ChikuwaCamera_part1.stageMainNo == 0)
+                if (ChikuwaCamera.stageMainNo == 0)
                 {
                     // Picks a new challenge different from the current one: stage 0 chooses from 0
                     // to 3, later stages from 0 to 6.
@@ -537,12 +537,12 @@ public class EatCountGUI : MonoBehaviour
         if (StartStageUI.spriteName.Equals("Next Stage"))
         {
             playMode = 3;
-            game_ChikuwaCamera_part1.stageMainNo++;
+            ChikuwaCamera.stageMainNo++;
             showNextButton = false;
             WakuTransPos.localPosition = new Vector3(10000.0f, 0.0f, 0.0f);
             // Only stage numbers 0 to 2 have labels; any higher value keeps the previous sprite
             // name.
-            switch (game_ChikuwaCamera_part1.stageMainNo)
+            switch (ChikuwaCamera.stageMainNo)
             {
                 case 0:
                     StartStageUI.spriteName = "Stage 1";

@@ -9,10 +9,12 @@ public class EndChikuwa : MonoBehaviour
 
     public static bool ChikuwaTexChangeFlag;
     public static int ChikuwaEatCount = 0;
+    public static int ChikuwaEatCount_total = 0;
 
     void Start()
     {
         ChikuwaEatCount = 0;
+        ChikuwaEatCount_total = 0;
         ChikuwaTexChangeFlag = false;
     }
 

@@ -25,6 +25,8 @@ public class MeshMorpher : MonoBehaviour {
 
 
     public static bool morpFlag = false;
+    public static bool initFlag = false;
+    public static bool damegaFlag = false;
     //private variables
     private bool m_AnimateAutomatically = true;
     private Mesh m_Mesh;
@@ -192,6 +194,11 @@ public class MeshMorpher : MonoBehaviour {
 
     //********************************************************************
     void Update() {
+        // Back to the first form, as Start sets it up.
+        if (initFlag) {
+            initFlag = false;
+            Start();
+        }
         // Blink timers are kept in milliseconds since startup.
         float nt = Time.time * 1000;
         _FaceMabatakiBefore(nt);

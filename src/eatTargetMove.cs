@@ -14,10 +14,10 @@ public class eatTargetMove : MonoBehaviour
     void Update ()
     {
         // The target only moves in game mode 1, and damegaFlag freezes it.
-        if(game_MeshMorpher.gamePlayMode==1){
+        if(EatCountGUI.playMode==1){
             // マウス入力を物体の移動量に変換
             moveX = 0.0f;
-            if(!game_MeshMorpher.damegaFlag)
+            if(!MeshMorpher.damegaFlag)
                 moveX = 60.0f * Input.GetAxis ("Mouse X") * Time.deltaTime;
 
 		    Matrix4x4 m = transform.worldToLocalMatrix;

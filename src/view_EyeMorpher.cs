@@ -29,7 +29,7 @@ public class view_EyeMorpher:MonoBehaviour
 	}
 	
 	public void SetMorph (){
-		SetComplexMorph(view_MeshMorpher.EyeFloat);
+		SetComplexMorph(MeshMorpher.EyeFloat);
 	}
 	
 	// Use this for initialization

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Same as view_EyeMorpher except the blend weight comes from view_MeshMorpher_2.EyeFloat.
+/// Same as view_EyeMorpher except the blend weight comes from MeshMorpher.EyeFloat.
 /// </summary>
 [RequireComponent(typeof(MeshFilter))]
 public class view_EyeMorpher_2:MonoBehaviour
@@ -28,7 +28,7 @@ public class view_EyeMorpher_2:MonoBehaviour
 	}
 	
 	public void SetMorph (){
-		SetComplexMorph(view_MeshMorpher_2.EyeFloat);
+		SetComplexMorph(MeshMorpher.EyeFloat);
 	}
 	
 	// Use this for initialization

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class ikLimb : MonoBehaviour {
+	public static bool IsEnabled = true;
+}
