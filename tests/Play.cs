@@ -20,7 +20,7 @@ static class Play
 	}
 
 	// Runs the commands and returns what was printed.
-	public static string Do(this Player player, params string[] lines)
+	public static string Run(this Player player, params string[] lines)
 	{
 		TextWriter old = Console.Out;
 		StringWriter log = new StringWriter();
