@@ -30,6 +30,7 @@ public static class Levels
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent;
 		go.transform.localPosition = new Vector3(x, y, z);
+		go.transform.localRotation = Quaternion.identity;
 		return go;
 	}
 
@@ -215,8 +216,14 @@ public static class Levels
 		outfit.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
 		Transform[] bone = new Transform[Bones.Length];
 		for (int i = 0; i < Bones.Length; i++) bone[i] = Make(Bones[i], i == 0 ? outfit.transform : bone[i - 1], 0f, 1f, 0f).transform;
-		outfit.AddComponent<HeadLookController>().segments = new[] { new M_BendingSegment { firstTransform = bone[4], lastTransform = bone[5] } };
-		outfit.AddComponent<MuneLookController>().segments = new[] { new M_BendingSegment { firstTransform = bone[2], lastTransform = bone[3] } };
+		// No animation drives the bones here, so each look starts from the pose it found.
+		HeadLookController head = outfit.AddComponent<HeadLookController>();
+		head.segments = new[] { new M_BendingSegment { firstTransform = bone[4], lastTransform = bone[5] } };
+		head.overrideAnimation = true;
+		MuneLookController chest = outfit.AddComponent<MuneLookController>();
+		chest.segments = new[] { new M_BendingSegment { firstTransform = bone[2], lastTransform = bone[3] } };
+		chest.overrideAnimation = true;
+		chest.target = new Vector3(0f, 3f, -10f);
 		GameObject eye = Make("eye", bone[5]);
 		eye.AddComponent<MeshFilter>();
 		Mesh[] eyes = { Quad("eye0", 1f, 0f), Quad("eye1", 0.5f, 0f) };
@@ -238,6 +245,8 @@ public static class Levels
 		GameObject model = Make("model");
 		GameObject head = Make("HeadOBJ", model.transform);
 		foreach (string n in new[] { "J_wa_coa", "N_head", "P_kao" }) Make(n, head.transform);
+		GameObject face = Make("face");
+		Face(face, States(face, "p1"));
 		GameObject char1 = Outfit(outfits[0], model.transform, true), char2 = Outfit(outfits[1], model.transform, false);
 
 		GameObject target = Make("LookTarget", cam.transform, 0f, 0f, 3f);
@@ -249,8 +258,6 @@ public static class Levels
 		target.AddComponent<CursorHit>().headLookT = char1;
 		target.AddComponent<CursorHit2>().headLookT = char2;
 
-		GameObject face = Make("face");
-		Face(face, States(face, "p1"));
 		test t = Make("test", null, 0f, 5f, 0f).AddComponent<test>();
 		t.maintarget = cam.transform;
 		t.target = t.transform;
