@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Same as view_EyeMorpher except the blend weight comes from MeshMorpher.EyeFloat.
+/// Same as view_EyeMorpher, for the second outfit's eye; the weight is MeshMorpher.EyeFloat too.
 /// </summary>
 [RequireComponent(typeof(MeshFilter))]
 public class view_EyeMorpher_2:MonoBehaviour

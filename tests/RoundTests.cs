@@ -69,6 +69,8 @@ public class RoundTests
 		Player p = Playing(0);
 		int first = EatCountGUI.spGameModeNo;
 		Assert.InRange(first, 0, 3);
+		int[] panel = { 1, 0, 3, 2 };
+		Assert.Equal(Vector3.zero, GameObject.Find("Order" + panel[first]).transform.localPosition);
 		string[] gestures = { "up", "right" };
 		p.Run("set EatCountGUI.debug_str " + (first < 2 ? gestures[first] : "none"), "frames 1");
 		Assert.Equal(first < 2, EatCountGUI.sp_flag);

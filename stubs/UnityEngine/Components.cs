@@ -40,7 +40,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
 	}
 
@@ -70,7 +69,7 @@ namespace UnityEngine
 				}
 				if (far < 0f || near > far) continue;
 				float d = Math.Max(near, 0f);
-				if (d < hit.distance) hit = new RaycastHit { collider = c, distance = d, point = ray.origin + ray.direction * d };
+				if (d < hit.distance) hit = new RaycastHit { collider = c, distance = d };
 			}
 			return hit.collider != null;
 		}
@@ -95,7 +94,6 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		public string name;
 		public float speed = 1f, time, length;
 		public WrapMode wrapMode;
 		internal bool playing;
@@ -107,7 +105,7 @@ namespace UnityEngine
 
 		public AnimationState this[string name] { get { return states[name]; } }
 
-		public void AddState(string name, float length) { states[name] = new AnimationState { name = name, length = length }; }
+		public void AddState(string name, float length) { states[name] = new AnimationState { length = length }; }
 
 		public bool isPlaying { get { return states.Values.Any(s => s.playing); } }
 		public bool IsPlaying(string name) { return states[name].playing; }

@@ -142,19 +142,18 @@ namespace UnityEngine
 		public static readonly HashSet<string> keys = new HashSet<string>();
 		static readonly bool[] before = new bool[3];
 		static Vector3 lastMouse;
-		static float mouseX, mouseY;
+		static float mouseX;
 
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static bool GetMouseButton(int button) { return mouseButtons[button]; }
 		public static bool GetMouseButtonDown(int button) { return mouseButtons[button] && !before[button]; }
 		public static bool GetKey(string name) { return keys.Contains(name); }
-		public static float GetAxis(string axis) { return axis == "Mouse X" ? mouseX : axis == "Mouse Y" ? mouseY : 0f; }
+		public static float GetAxis(string axis) { return axis == "Mouse X" ? mouseX : 0f; }
 
 		internal static void BeginFrame()
 		{
 			mouseX = mousePosition.x - lastMouse.x;
-			mouseY = mousePosition.y - lastMouse.y;
 		}
 
 		internal static void EndFrame()
