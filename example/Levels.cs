@@ -140,8 +140,9 @@ public static class Levels
 		mo.audio_c = Sound("SoundC", "C", 1f);
 
 		GameObject face = Make("face");
-		face.AddComponent<MeshFilter>().sharedMesh = Quad("faceA", 2f, 0f);
-		face.AddComponent<FaceChage>().m_Meshes = new[] { Quad("faceA", 2f, 0f), Quad("faceB", 3f, -1f) };
+		Mesh[] faces = { Quad("faceA", 2f, 0f), Quad("faceB", 3f, -1f) };
+		face.AddComponent<MeshFilter>().sharedMesh = faces[0];
+		face.AddComponent<FaceChage>().m_Meshes = faces;
 		GameObject eye = Make("eye");
 		eye.AddComponent<MeshFilter>();
 		eye.AddComponent<EyeMorpher>().m_Meshes = new[] { Quad("eye0", 1f, 0f), Quad("eye1", 0.5f, 0f) };
