@@ -42,14 +42,15 @@ public class pakupaku:MonoBehaviour
 		
 		
 		// States: 1 moving out, 2 one-frame turn point, 3 moving back, 0 idle.
+		addZ = 0.0f;
 		if(pakuFlag == 1) {
 			if(posZ > -80.0f) {
 				posZ -= Time.deltaTime * (200.0f);
 				addZ = -Time.deltaTime * (200.0f);
 			}
 			else {
+				addZ = -80.0f - posZ;
 				posZ = -80.0f;
-				addZ = 0.0f;
 				pakuFlag = 2;
 			}
 		}
@@ -66,8 +67,8 @@ public class pakupaku:MonoBehaviour
 				addZ = Time.deltaTime * (260.0f);
 			}
 			else {
+				addZ = -posZ;
 				posZ = 0.0f;
-				addZ = 0.0f;
 				pakuFlag = 0;
 			}
 		}

@@ -61,17 +61,22 @@ public class DroidTests
 	}
 
 	[Fact]
-	public void ClickSendsJawOutAndBack()
+	public void EachClickSendsJawOutAndExactlyBack()
 	{
 		Player p = Play.Start("droid");
 		Transform jaw = GameObject.Find("jaw").transform;
-		p.Run("frames 5", "press 0", "frames 1", "let 0");
-		Assert.Equal(1, pakupaku.pakupakuFlag);
-		for (int i = 0; i < 40 && pakupaku.pakupakuFlag == 1; i++) p.Run("frames 1");
-		Assert.Equal(2, pakupaku.pakupakuFlag);
-		Assert.Equal(-80f, jaw.position.z, 1);
-		Assert.Equal(-80f, jaw.position.y, 1);
-		p.Run("frames 30");
-		Assert.InRange(jaw.position.z, -0.1f, 260f / 60f);
+		p.Run("frames 5");
+		for (int snap = 0; snap < 2; snap++)
+		{
+			p.Run("press 0", "frames 1", "let 0");
+			Assert.Equal(1, pakupaku.pakupakuFlag);
+			for (int i = 0; i < 40 && pakupaku.pakupakuFlag == 1; i++) p.Run("frames 1");
+			Assert.Equal(2, pakupaku.pakupakuFlag);
+			Assert.Equal(-80f, jaw.position.z, 2);
+			Assert.Equal(-80f, jaw.position.y, 2);
+			p.Run("frames 30");
+			Assert.Equal(0f, jaw.position.z, 2);
+			Assert.Equal(0f, jaw.position.y, 2);
+		}
 	}
 }
