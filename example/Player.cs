@@ -27,20 +27,28 @@ public class Player
 	{
 		string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return;
-		switch (w[0])
+		try
 		{
-			case "frames": Frames(int.Parse(w[1])); break;
-			case "touch": Touch(w.Skip(1).Select(Num).ToArray()); break;
-			case "release": Touch(new float[0]); break;
-			case "mouse": Input.mousePosition = new Vector3(Num(w[1]), Num(w[2]), 0f); break;
-			case "press": Input.mouseButtons[int.Parse(w[1])] = true; break;
-			case "let": Input.mouseButtons[int.Parse(w[1])] = false; break;
-			case "key": heldKey = w[1]; break;
-			case "size": Screen.width = int.Parse(w[1]); Screen.height = int.Parse(w[2]); break;
-			case "send": Find(w[1]).SendMessage(w[2], w[2].StartsWith("OnCollision") ? new Collision() : null); break;
-			case "set": Set(w[1], w.Length > 2 ? w[2] : ""); break;
-			case "show": Show(Find(w[1])); break;
-			default: Engine.Log("unknown command " + w[0]); break;
+			switch (w[0])
+			{
+				case "frames": Frames(int.Parse(w[1])); break;
+				case "touch": Touch(w.Skip(1).Select(Num).ToArray()); break;
+				case "release": Touch(new float[0]); break;
+				case "mouse": Input.mousePosition = new Vector3(Num(w[1]), Num(w[2]), 0f); break;
+				case "press": Input.mouseButtons[int.Parse(w[1])] = true; break;
+				case "let": Input.mouseButtons[int.Parse(w[1])] = false; break;
+				case "key": heldKey = w[1]; break;
+				case "size": Screen.width = int.Parse(w[1]); Screen.height = int.Parse(w[2]); break;
+				case "send": Find(w[1]).SendMessage(w[2], w[2].StartsWith("OnCollision") ? new Collision() : null); break;
+				case "set": Set(w[1], w.Length > 2 ? w[2] : ""); break;
+				case "show": Show(Find(w[1])); break;
+				default: Engine.Log("unknown command " + w[0]); break;
+			}
+		}
+		catch (FormatException e)
+		{
+			// A mistyped command is answered in one line, and the player reads on.
+			Engine.Log(e.Message);
 		}
 	}
 
@@ -84,7 +92,7 @@ public class Player
 	static GameObject Find(string name)
 	{
 		GameObject go = GameObject.Find(name);
-		if (go == null) throw new ArgumentException("no object " + name);
+		if (go == null) throw new FormatException("no object " + name);
 		return go;
 	}
 
@@ -92,27 +100,30 @@ public class Player
 	static void Set(string typeAndField, string value)
 	{
 		int dot = typeAndField.LastIndexOf('.');
-		FieldInfo f = typeof(GM).Assembly.GetType(typeAndField.Substring(0, dot)).GetField(typeAndField.Substring(dot + 1));
+		FieldInfo f = dot < 0 ? null : typeof(GM).Assembly.GetType(typeAndField.Substring(0, dot))?.GetField(typeAndField.Substring(dot + 1));
+		if (f == null) throw new FormatException("no field " + typeAndField);
 		f.SetValue(null, Convert.ChangeType(value, f.FieldType, CultureInfo.InvariantCulture));
 	}
 
+	// Prints the object's pose, a mesh's vertices and every component's public fields.
 	static void Show(GameObject go)
 	{
 		Engine.Log(go.name + " active " + go.active + " position " + go.transform.position + " rotation " + go.transform.rotation);
 		foreach (Component c in go.GetComponents(typeof(Component)))
 		{
-			if (c is Behaviour b) Engine.Log("  " + c.GetType().Name + ".enabled = " + b.enabled);
 			if (c is MeshFilter mf) Engine.Log("  MeshFilter.vertices = " + Format(mf.sharedMesh ? mf.sharedMesh.vertices : null));
-			if (!(c is MonoBehaviour)) continue;
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy))
-				if (f.DeclaringType.Assembly != typeof(Component).Assembly || f.DeclaringType == typeof(UISprite))
+				if (f.DeclaringType != typeof(Component))
 					Engine.Log("  " + c.GetType().Name + "." + f.Name + " = " + Format(f.GetValue(f.IsStatic ? null : c)));
 		}
 	}
 
+	// A material or an animation state shows its fields; a dictionary, its keys and values.
 	static string Format(object v)
 	{
+		if (v is Material || v is AnimationState) return "{" + string.Join(", ", v.GetType().GetFields().Select(f => f.Name + " " + Format(f.GetValue(v)))) + "}";
 		if (v is UnityEngine.Object o) return o ? o.name : "null";
+		if (v is IDictionary d) return "[" + string.Join(", ", d.Keys.Cast<object>().Select(k => k + " " + Format(d[k]))) + "]";
 		if (v is IEnumerable e && !(v is string)) return "[" + string.Join(", ", e.Cast<object>().Select(Format)) + "]";
 		return v == null ? "null" : Convert.ToString(v, CultureInfo.InvariantCulture);
 	}

@@ -96,12 +96,12 @@ namespace UnityEngine
 	{
 		public float speed = 1f, time, length;
 		public WrapMode wrapMode;
-		internal bool playing;
+		public bool playing;
 	}
 
 	public class Animation : Behaviour
 	{
-		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		public readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
 		public AnimationState this[string name] { get { return states[name]; } }
 
