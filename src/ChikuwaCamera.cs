@@ -334,9 +334,8 @@ public class ChikuwaCamera : MonoBehaviour {
 				Vector3 py = new Vector3(paku3Mat.m10, paku3Mat.m11, paku3Mat.m12).normalized;
 				Vector3 vz = new Vector3(paku3Mat.m20, paku3Mat.m21, paku3Mat.m22).normalized;
 
-				// The snack position is the sum of the eaten object's three unit axes, not an
-				// offset from its position.
-				chikuwa2.transform.position = px * 1f + py * 1f + vz * 1f; 
+				// The snack sits one unit along each of the eaten object's axes from its position.
+				chikuwa2.transform.position = chikuwa3.transform.position + px * 1f + py * 1f + vz * 1f; 
 				chikuwa2.transform.rotation = chikuwa3.transform.rotation;
 
 				//竹輪まわすスピードを変更するのに使います
@@ -383,7 +382,7 @@ public class ChikuwaCamera : MonoBehaviour {
 		chikuwa2.SetActiveRecursively(false);
 
 		look_target.transform.position = new Vector3(0f, 6.445545f, -14.30775f);
-		look_target.transform.rotation = new Quaternion(0f, 0f, 0f, 0f);
+		look_target.transform.rotation = Quaternion.identity;
 		reset_targetPos = look_target.transform.position;
 
 		lastPos = reset_targetPos;

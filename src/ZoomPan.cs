@@ -127,9 +127,9 @@ public class ZoomPan : MonoBehaviour
 				}
 				else if( cross>0.5f )
 				{
-					// The accumulated pan value starts from the current look point, not from zero.
-					adddiffx=point.x;
-					adddiffy=point.y;
+					// The pan comes from the second finger's move alone.
+					adddiffx=0.0f;
+					adddiffy=0.0f;
 					// With viewer_or_ar set, the pan direction is reversed.
 					if(!viewer_or_ar){
 						adddiffx += touch1.position.x - touchBefore1.position.x;
@@ -231,7 +231,7 @@ public class ZoomPan : MonoBehaviour
 			TPoint.x = 20.0f;
 		}
 		if(TPoint.x < -20.0f){
-			float am=(TPoint.x+20.0f);
+			float am=(-20.0f-TPoint.x);
 			point.x += am;
 			TPoint.x = -20.0f;
 		}
@@ -241,7 +241,7 @@ public class ZoomPan : MonoBehaviour
 			TPoint.y = 20.0f;
 		}
 		if(TPoint.y < -20.0f){
-			float an=(TPoint.y+20.0f);
+			float an=(-20.0f-TPoint.y);
 			point.y += an;
 			TPoint.y = -20.0f;
 		}

@@ -126,8 +126,8 @@ public class ZoomPan2 : MonoBehaviour
 				}
 				else if( cross>0.5f )
 				{
-					adddiffx=point.x;
-					adddiffy=point.y;
+					adddiffx=0.0f;
+					adddiffy=0.0f;
 					// With viewer_or_ar set, the pan direction is reversed.
 					if(!viewer_or_ar){
 						adddiffx += touch1.position.x - touchBefore1.position.x;
@@ -220,7 +220,7 @@ public class ZoomPan2 : MonoBehaviour
 			TPoint.x = 20.0f;
 		}
 		if(TPoint.x < -20.0f){
-			float am=(TPoint.x+20.0f);
+			float am=(-20.0f-TPoint.x);
 			point.x += am;
 			TPoint.x = -20.0f;
 		}
@@ -230,7 +230,7 @@ public class ZoomPan2 : MonoBehaviour
 			TPoint.y = 20.0f;
 		}
 		if(TPoint.y < -20.0f){
-			float an=(TPoint.y+20.0f);
+			float an=(-20.0f-TPoint.y);
 			point.y += an;
 			TPoint.y = -20.0f;
 		}

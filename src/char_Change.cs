@@ -111,9 +111,9 @@ public GameObject char1,char2;
 			case 0:
 				// Head objects are moved to MainHeadTrans first so deactivating the outgoing model
 				// does not deactivate them as its children.
-				headOBJ_1.transform.parent = MainHeadTrans;
-				headOBJ_2.transform.parent = MainHeadTrans;
-				headOBJ_3.transform.parent = MainHeadTrans;
+				if(headOBJ_1) headOBJ_1.transform.parent = MainHeadTrans;
+				if(headOBJ_2) headOBJ_2.transform.parent = MainHeadTrans;
+				if(headOBJ_3) headOBJ_3.transform.parent = MainHeadTrans;
 				char2.SetActiveRecursively(false);
 				char1.SetActiveRecursively(true);
 
@@ -121,9 +121,9 @@ public GameObject char1,char2;
 
 				break;
 			case 1:
-				headOBJ_1.transform.parent = MainHeadTrans;
-				headOBJ_2.transform.parent = MainHeadTrans;
-				headOBJ_3.transform.parent = MainHeadTrans;
+				if(headOBJ_1) headOBJ_1.transform.parent = MainHeadTrans;
+				if(headOBJ_2) headOBJ_2.transform.parent = MainHeadTrans;
+				if(headOBJ_3) headOBJ_3.transform.parent = MainHeadTrans;
 				char1.SetActiveRecursively(false);
 				char2.SetActiveRecursively(true);
 
@@ -198,18 +198,17 @@ public GameObject char1,char2;
 			if (headOBJ_1) {
 				headOBJ_1.transform.parent = headParent;
 				headOBJ_1.transform.localPosition = new Vector3 (0.0F, -0.4037703F, -0.2161595F);
-				// An all-zero quaternion is passed as-is to localRotation.
-				headOBJ_1.transform.localRotation = new Quaternion (0.0F, 0.0F, 0.0F, 0.0F);
+				headOBJ_1.transform.localRotation = Quaternion.identity;
 			}
 			if (headOBJ_2) {
 				headOBJ_2.transform.parent = headParent;
 				headOBJ_2.transform.localPosition = new Vector3 (0.0F, -17.87684F, -0.2463032F);
-				headOBJ_2.transform.localRotation = new Quaternion (0.0F, 0.0F, 0.0F, 0.0F);
+				headOBJ_2.transform.localRotation = Quaternion.identity;
 			}
 			if (headOBJ_3) {
 				headOBJ_3.transform.parent = headParent;
 				headOBJ_3.transform.localPosition = new Vector3 (0.0F, -17.87684F, -0.2463032F);
-				headOBJ_3.transform.localRotation = new Quaternion (0.0F, 0.0F, 0.0F, 0.0F);
+				headOBJ_3.transform.localRotation = Quaternion.identity;
 			}
 		}
 	}

@@ -33,6 +33,8 @@ public class FeedingTests
 		Assert.Equal(new Vector3(0f, 6f, -2f), GameObject.Find("chikuwa3").transform.localPosition);
 		p.Run("touch 100 100", "frames 1");
 		Assert.Equal(1, ChikuwaCamera.mainCase);
+		Vector3 offset = GameObject.Find("chikuwa2").transform.position - GameObject.Find("chikuwa3").transform.position;
+		Assert.True((offset - Vector3.one).magnitude < 1e-4f);
 		Assert.False(GameObject.Find("chikuwa3").active);
 		float lowest = 0f;
 		for (int i = 0; i < 12 && !GameObject.Find("chikuwa3").active; i++)

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -63,6 +64,65 @@ public class ViewerTests
 		Assert.True(GameObject.Find("aa_5").active);
 		Assert.Equal(0, Camera.main.cullingMask & (1 << 15));
 		Assert.Equal(1f - 0.5f * MeshMorpher.EyeFloat, GameObject.Find("/model/aa_5" + Head + "/eye").GetComponent<MeshFilter>().sharedMesh.vertices[0].y, 4);
+	}
+
+	[Fact]
+	public void CharaChangeGoesOnWithAHeadObjectMissing()
+	{
+		Player p = Play.Start("yuna");
+		Object.Destroy(GameObject.Find("P_kao"));
+		p.Run("frames 5", "send LookTarget CharaChange", "frames 5");
+		Assert.True(GameObject.Find("aa_6").active);
+		Assert.Equal(GameObject.Find("/model/aa_6" + Head).transform, GameObject.Find("N_head").transform.parent);
+	}
+
+	// Fingers at these points along x (along y when vertical) move together by step a frame, then lift.
+	static void Drag(Player p, bool vertical, int step, int frames, params int[] at)
+	{
+		for (int i = 0; i <= frames; i++)
+			p.Run("touch " + string.Join(" ", at.Select(a => vertical ? "300 " + (a + step * i) : (a + step * i) + " 300")), "frames 1");
+		p.Run("release", "frames 60");
+	}
+
+	static Vector3 CameraAt()
+	{
+		return GameObject.Find("MainCamera").transform.position;
+	}
+
+	[Fact]
+	public void EqualTwoFingerPansMoveEqually()
+	{
+		foreach (string level in new[] { "yuna", "quu" })
+		{
+			Player p = Play.Start(level);
+			p.Run("frames 5");
+			Drag(p, false, 20, 10, 300, 500);
+			float first = CameraAt().x;
+			Drag(p, false, 20, 10, 300, 500);
+			Assert.Equal(2f * first, CameraAt().x, 3);
+		}
+	}
+
+	// Half a turn, a pan, the turn back, then a pan into the edge on the far side and back out.
+	static float PanBackFromEdge(string level, bool vertical, int step)
+	{
+		Player p = Play.Start(level);
+		p.Run("frames 5");
+		Drag(p, vertical, 540, 1, 100);
+		Drag(p, vertical, -step, 20, 300, 500);
+		Drag(p, vertical, -540, 1, 100);
+		Drag(p, vertical, step, 30, 300, 500);
+		Drag(p, vertical, -step, 30, 300, 500);
+		return vertical ? CameraAt().y : CameraAt().x;
+	}
+
+	[Fact]
+	public void PanBackFromLowerEdgeMirrorsUpperEdge()
+	{
+		Assert.Equal(10f, PanBackFromEdge("yuna", false, -100), 2);
+		Assert.Equal(-10f, PanBackFromEdge("yuna", false, 100), 2);
+		Assert.Equal(-10f, PanBackFromEdge("quu", false, 100), 2);
+		Assert.Equal(-10f, PanBackFromEdge("quu", true, 100), 2);
 	}
 
 	static float HeadOffTarget(Transform head)
