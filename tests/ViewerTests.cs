@@ -6,6 +6,11 @@ public class ViewerTests
 {
 	const string Head = "/o01_N_Zentai/o01_J_Hip/o01_J_Spin01/o01_J_Spin02/o01_J_Neck/o01_J_Head";
 
+	static Vector3 CameraAt()
+	{
+		return GameObject.Find("MainCamera").transform.position;
+	}
+
 	static float PitchAfterDrag(string level)
 	{
 		Player p = Play.Start(level);
@@ -27,7 +32,7 @@ public class ViewerTests
 		p.Run("touch " + left + " 300 " + right + " 300", "frames 1");
 		for (int i = 1; i <= 30; i++) p.Run("touch " + (left - step * i) + " 300 " + (right + step * i) + " 300", "frames 1");
 		p.Run("release", "frames 30");
-		return (GameObject.Find("MainCamera").transform.position - new Vector3(0f, 4f, 0f)).magnitude;
+		return (CameraAt() - new Vector3(0f, 4f, 0f)).magnitude;
 	}
 
 	[Fact]
@@ -40,7 +45,7 @@ public class ViewerTests
 		for (int i = 0; i < 10 && distance < 40f; i++) distance = Zoom(p, 0, 950, -15);
 		Assert.Equal(40f, distance, 3);
 		p.Run("send DeviceMenu CameraReset", "frames 1");
-		Assert.Equal(10f, (GameObject.Find("MainCamera").transform.position - new Vector3(0f, 4f, 0f)).magnitude, 3);
+		Assert.Equal(10f, (CameraAt() - new Vector3(0f, 4f, 0f)).magnitude, 3);
 	}
 
 	[Fact]
@@ -82,11 +87,6 @@ public class ViewerTests
 		for (int i = 0; i <= frames; i++)
 			p.Run("touch " + string.Join(" ", at.Select(a => vertical ? "300 " + (a + step * i) : (a + step * i) + " 300")), "frames 1");
 		p.Run("release", "frames 60");
-	}
-
-	static Vector3 CameraAt()
-	{
-		return GameObject.Find("MainCamera").transform.position;
 	}
 
 	[Fact]
@@ -149,7 +149,7 @@ public class ViewerTests
 	{
 		Player p = Play.Start("yuna");
 		p.Run("frames 5");
-		Vector3 d = GameObject.Find("test").transform.position - GameObject.Find("MainCamera").transform.position;
+		Vector3 d = GameObject.Find("test").transform.position - CameraAt();
 		Vector3 forward = GameObject.Find("test").transform.rotation * Vector3.forward;
 		Assert.True(Vector3.Dot(forward, new Vector3(-d.x, d.y, -d.z).normalized) > 0.9999f);
 	}
