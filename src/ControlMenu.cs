@@ -126,13 +126,13 @@ public class ControlMenu : MonoBehaviour
     {
         if (Screen.width < Screen.height)
         {
-            titleBG.transform.localScale = new Vector3((float)Screen.width, (float)Screen.height, 1f);
+            titleBG.transform.localScale = new Vector3(Screen.width, Screen.height, 1f);
         }
         else
         {
-            titleBG.transform.localScale = new Vector3((float)Screen.width, (float)Screen.height, 1f);
+            titleBG.transform.localScale = new Vector3(Screen.width, Screen.height, 1f);
         }
-        whiteOBJ.transform.localScale = new Vector3((float)Screen.width, (float)Screen.height, 1f);
+        whiteOBJ.transform.localScale = new Vector3(Screen.width, Screen.height, 1f);
     }
 
     /// <summary>

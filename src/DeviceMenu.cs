@@ -71,7 +71,7 @@ public class DeviceMenu : MonoBehaviour
 
     void ChangeMain()
     {
-        whiteOBJ.transform.localScale = new Vector3((float)Screen.width, (float)Screen.height, 1f);
+        whiteOBJ.transform.localScale = new Vector3(Screen.width, Screen.height, 1f);
     }
 
     void BackTitle()

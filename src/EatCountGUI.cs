@@ -169,10 +169,10 @@ public class EatCountGUI : MonoBehaviour
         }
 
         // Splits the time into four digits, e.g. 2345 gives 2, 3, 4, 5, shown as 23.45 seconds.
-        int num_1 = (int)time_int / 1000;
-        int num_2 = (int)(time_int - num_1 * 1000) / 100;
-        int num_3 = (int)(time_int - num_1 * 1000 - num_2 * 100) / 10;
-        int num_4 = (int)(time_int - num_1 * 1000 - num_2 * 100 - num_3 * 10);
+        int num_1 = time_int / 1000;
+        int num_2 = (time_int - num_1 * 1000) / 100;
+        int num_3 = (time_int - num_1 * 1000 - num_2 * 100) / 10;
+        int num_4 = time_int - num_1 * 1000 - num_2 * 100 - num_3 * 10;
         // After time up the digits freeze 3 seconds later, leaving 0000 displayed.
         if (playMode != 2 || Time.time - tenmetsuCount < 3.0f)
         {
@@ -241,10 +241,10 @@ public class EatCountGUI : MonoBehaviour
         {
             score = 999;
         }
-        num_1 = (int)score / 1000;
-        num_2 = (int)(score - num_1 * 1000) / 100;
-        num_3 = (int)(score - num_1 * 1000 - num_2 * 100) / 10;
-        num_4 = (int)(score - num_1 * 1000 - num_2 * 100 - num_3 * 10);
+        num_1 = score / 1000;
+        num_2 = (score - num_1 * 1000) / 100;
+        num_3 = (score - num_1 * 1000 - num_2 * 100) / 10;
+        num_4 = score - num_1 * 1000 - num_2 * 100 - num_3 * 10;
         // Reset every frame, so the clamp to 1.0 below never accumulates past one frame's delta.
         timeup_score_effect = 0.0f;
         ScoreCountUI[0].spriteName = "" + num_2;
@@ -258,10 +258,10 @@ public class EatCountGUI : MonoBehaviour
             {
                 score = 999;
             }
-            num_1 = (int)score / 1000;
-            num_2 = (int)(score - num_1 * 1000) / 100;
-            num_3 = (int)(score - num_1 * 1000 - num_2 * 100) / 10;
-            num_4 = (int)(score - num_1 * 1000 - num_2 * 100 - num_3 * 10);
+            num_1 = score / 1000;
+            num_2 = (score - num_1 * 1000) / 100;
+            num_3 = (score - num_1 * 1000 - num_2 * 100) / 10;
+            num_4 = score - num_1 * 1000 - num_2 * 100 - num_3 * 10;
             timeup_score_effect += Time.deltaTime;
             if (timeup_score_effect >= 1.0f)
             {
@@ -280,10 +280,10 @@ public class EatCountGUI : MonoBehaviour
             {
                 score = 999;
             }
-            num_1 = (int)score / 1000;
-            num_2 = (int)(score - num_1 * 1000) / 100;
-            num_3 = (int)(score - num_1 * 1000 - num_2 * 100) / 10;
-            num_4 = (int)(score - num_1 * 1000 - num_2 * 100 - num_3 * 10);
+            num_1 = score / 1000;
+            num_2 = (score - num_1 * 1000) / 100;
+            num_3 = (score - num_1 * 1000 - num_2 * 100) / 10;
+            num_4 = score - num_1 * 1000 - num_2 * 100 - num_3 * 10;
             HiScoreCountUI[0].spriteName = "" + num_2;
             HiScoreCountUI[1].spriteName = "" + num_3;
             HiScoreCountUI[2].spriteName = "" + num_4;

@@ -342,7 +342,7 @@ public class MeshMorpher : MonoBehaviour {
         // t is the milliseconds left in the current blink phase, and it is 0 once the phase is
         // over.
         if (dwMabatakiTime < nt) {
-            t = (float)0;
+            t = 0.0f;
         } else {
             t = dwMabatakiTime - nt;
         }
@@ -395,7 +395,7 @@ public class MeshMorpher : MonoBehaviour {
             case 0:
                 // Each open phase lasts 150 to 199 ms. MabatakiCnt counts open phases until the
                 // next blink, drawn from 0 to 29.
-                dwMabatakiSpeed = (float)(150 + UnityEngine.Random.Range(0, 50));
+                dwMabatakiSpeed = 150 + UnityEngine.Random.Range(0, 50);
                 dwMabatakiTime = nt + dwMabatakiSpeed;
 
                 // *参考36：92
@@ -411,14 +411,14 @@ public class MeshMorpher : MonoBehaviour {
                 // The timer is not rearmed while MabatakiCnt2 counts down, so the eye stays shut
                 // for 1 to 3 frames before opening.
                 if (MabatakiCnt2 <= 0) {
-                    dwMabatakiSpeed = (float)(150 + UnityEngine.Random.Range(0, 50));
+                    dwMabatakiSpeed = 150 + UnityEngine.Random.Range(0, 50);
                     dwMabatakiTime = nt + dwMabatakiSpeed;
                     MabatakiCnt2 = UnityEngine.Random.Range(0, 3) + 1;
                     MabatakiMode = -1;
                 }
                 break;
             case -1:
-                dwMabatakiSpeed = (float)(150 + UnityEngine.Random.Range(0, 50));
+                dwMabatakiSpeed = 150 + UnityEngine.Random.Range(0, 50);
                 dwMabatakiTime = nt + dwMabatakiSpeed;
                 MabatakiMode = 0;
                 break;

@@ -92,10 +92,10 @@ public class ZoomPan : MonoBehaviour
 				Vector2[] tn = new Vector2[2];
 				
 				// それぞれ1本目と2本目のタッチがどんな動きをしたのかベクトルで取得
-				tn [0].x = (float)(touch0.position.x - touchBefore0.position.x);
-				tn [0].y = (float)(touch0.position.y - touchBefore0.position.y);
-				tn [1].x = (float)(touch1.position.x - touchBefore1.position.x);
-				tn [1].y = (float)(touch1.position.y - touchBefore1.position.y);
+				tn [0].x = (touch0.position.x - touchBefore0.position.x);
+				tn [0].y = (touch0.position.y - touchBefore0.position.y);
+				tn [1].x = (touch1.position.x - touchBefore1.position.x);
+				tn [1].y = (touch1.position.y - touchBefore1.position.y);
 				
 				// A zero move normalizes to zero, which gives a dot of 0, so a still finger
 				// neither pinches nor pans.
@@ -107,10 +107,10 @@ public class ZoomPan : MonoBehaviour
 				// Above 0.5 they move together, which is a pan. Anything between is ignored.
 				if(cross < -0.5f)
 				{//ピンチ
-					tn[0].x = (float)(touchBefore1.position.x - touchBefore0.position.x);
-					tn[0].y = (float)(touchBefore1.position.y - touchBefore0.position.y);
-					tn[1].x = (float)(touch1.position.x - touch0.position.x);
-					tn[1].y = (float)(touch1.position.y - touch0.position.y);
+					tn[0].x = (touchBefore1.position.x - touchBefore0.position.x);
+					tn[0].y = (touchBefore1.position.y - touchBefore0.position.y);
+					tn[1].x = (touch1.position.x - touch0.position.x);
+					tn[1].y = (touch1.position.y - touch0.position.y);
 					
 					// 1本目と2本目のベクトルの長さをそれぞれ算出する
 					float touch0Length = getLengthVector2(tn[0]);
