@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Char_Change : MonoBehaviour {
 
-int stepStep;
+int changeStep;
 
 public byte YunaOrQuu;
 
@@ -65,14 +65,14 @@ public GameObject char1,char2;
 		// The outfit switch runs as a frame-by-frame state machine: 1 flips char_no, 2 hides the
 		// layers of the outgoing outfit, 30 waits one frame, 3 swaps the active model and
 		// re-parents the head objects, 4 shows the new layers, 0 is idle.
-		switch (stepStep) {
+		switch (changeStep) {
 		case 1:
 			// char_no toggles between 0 and 1 only; two outfits are assumed.
 			char_no++;
 			if (char_no > 1) {
 				char_no = 0;
 			}
-			stepStep = 2;
+			changeStep = 2;
 			break;
 		case 2:
 			switch (char_no) {
@@ -99,12 +99,12 @@ public GameObject char1,char2;
 				}
 				break;
 			}
-			stepStep = 30;
+			changeStep = 30;
 			break;
 		// Extra idle frame so the hidden layers take effect before the models are swapped in step
 		// 3.
 		case 30:
-			stepStep = 3;
+			changeStep = 3;
 			break;
 		case 3:
 			switch (char_no) {
@@ -130,7 +130,7 @@ public GameObject char1,char2;
 				setHeadParent(headTrans[1]);
 				break;
 			}
-			stepStep = 4;
+			changeStep = 4;
 			break;
 		case 4:
 			switch (char_no) {
@@ -157,7 +157,7 @@ public GameObject char1,char2;
 				}
 				break;
 			}
-			stepStep = 0;
+			changeStep = 0;
 			break;
 
 		}
@@ -186,7 +186,7 @@ public GameObject char1,char2;
 	void CharaChange () {
 		ZoomPan.cameraResetFlag = true;
 		ZoomPan2.cameraResetFlag = true;
-		stepStep = 1;
+		changeStep = 1;
 	}
 
 	/// <summary>
