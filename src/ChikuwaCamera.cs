@@ -56,8 +56,8 @@ public class ChikuwaCamera : MonoBehaviour {
 	int pakuFlag;
 	Vector3 pakuGoalPos;
 	Vector3 pakuStartPos;
-	Vector3 cccPoint = Vector3.zero;
-	Quaternion cccRote;
+	Vector3 chikuwa2Pos = Vector3.zero;
+	Quaternion chikuwa2Rot;
 	Vector3 targetPos = new Vector3 (0f, 0f, 0f);
 	Vector3 reset_targetPos = new Vector3 (0f, 0f, 0f);
 
@@ -70,13 +70,13 @@ public class ChikuwaCamera : MonoBehaviour {
 	/// </summary>
 	void LateUpdate () {
 		
-		Vector2 tpos0 = Vector2.zero;
+		Vector2 touchDelta = Vector2.zero;
 
 		Vector2[] vtemp = new Vector2[2];
 		
 		b_point = point;
 		
-		int tpos = Input.touchCount;
+		int touchCount = Input.touchCount;
 		
 		//カメラリセット時(カメラ位置初期化)
 		if(cameraResetFlag){
@@ -97,16 +97,16 @@ public class ChikuwaCamera : MonoBehaviour {
 		vy = new Vector3(cameraMat.m10, cameraMat.m11, cameraMat.m12).normalized;
 
 		if(!DeviceMenu.iconHover && !DeviceMenu.iconHover2){//アイテム選択中以外のとき
-			if (tpos == 1) {
+			if (touchCount == 1) {
 				if (pakuFlag == 2) {//たべている途中
 					touch0 = Input.GetTouch (0);
 
 					if (touch0.phase == TouchPhase.Began) {
 						
 					}
-					tpos0 = touch0.deltaPosition;
+					touchDelta = touch0.deltaPosition;
 				}
-			} else if (tpos >= 2) {
+			} else if (touchCount >= 2) {
 
 				// 最初のタッチ情報
 				touch0 = Input.GetTouch (0);
@@ -131,14 +131,14 @@ public class ChikuwaCamera : MonoBehaviour {
 					vtemp[0].Normalize();
 					vtemp[1].Normalize();
 
-					float danp = Vector2.Dot (vtemp[0], vtemp[1]);
+					float dot = Vector2.Dot (vtemp[0], vtemp[1]);
 					
 					// Dot of the two normalized touch deltas: below -0.5 the fingers move apart or
 					// together and nothing happens; above 0.5 they move together and drive orbit
 					// and zoom.
-					if (danp < -0.5f) {
+					if (dot < -0.5f) {
 					
-					} else if (danp > 0.5f) {
+					} else if (dot > 0.5f) {
 						moveObject.chikuwaT = 1f;
 					
 						adddiffx = 0f;
@@ -157,9 +157,9 @@ public class ChikuwaCamera : MonoBehaviour {
 				}
 
 				//↑前に動いた移動量の設定
-				if (tpos == 1) {
+				if (touchCount == 1) {
 					touchBefore0 = Input.GetTouch (0);
-				} else if (tpos == 2) {
+				} else if (touchCount == 2) {
 					touchBefore0 = Input.GetTouch (0);
 					touchBefore1 = Input.GetTouch (1);
 				}
@@ -267,8 +267,8 @@ public class ChikuwaCamera : MonoBehaviour {
 			reset_targetPos = look_target.transform.position;
 			lastPos = transform.position;
 
-			cccPoint = chikuwa2.transform.position;
-			cccRote = chikuwa2.transform.rotation;
+			chikuwa2Pos = chikuwa2.transform.position;
+			chikuwa2Rot = chikuwa2.transform.rotation;
 
 			pakuFlag = 1;
 
@@ -297,8 +297,8 @@ public class ChikuwaCamera : MonoBehaviour {
 				targetPos = new Vector3 (0f, -200f * Time.deltaTime, 0f);
 				look_target.transform.position += targetPos;
 				
-				chikuwa2.transform.position = cccPoint; 
-				chikuwa2.transform.rotation = cccRote;
+				chikuwa2.transform.position = chikuwa2Pos; 
+				chikuwa2.transform.rotation = chikuwa2Rot;
 				
 				if (look_target.transform.position.y < -30f) {
 					pakuFlag = 2;
@@ -325,14 +325,14 @@ public class ChikuwaCamera : MonoBehaviour {
 				}
 				chikuwa_atari.active = true;
 				
-				cccPoint = chikuwa2.transform.position;
-				cccRote = chikuwa2.transform.rotation;
+				chikuwa2Pos = chikuwa2.transform.position;
+				chikuwa2Rot = chikuwa2.transform.rotation;
 
-				Matrix4x4 paku3Mat = chikuwa3.transform.worldToLocalMatrix;
+				Matrix4x4 chikuwa3Mat = chikuwa3.transform.worldToLocalMatrix;
 
-				Vector3 px = new Vector3(paku3Mat.m00, paku3Mat.m01, paku3Mat.m02).normalized;
-				Vector3 py = new Vector3(paku3Mat.m10, paku3Mat.m11, paku3Mat.m12).normalized;
-				Vector3 vz = new Vector3(paku3Mat.m20, paku3Mat.m21, paku3Mat.m22).normalized;
+				Vector3 px = new Vector3(chikuwa3Mat.m00, chikuwa3Mat.m01, chikuwa3Mat.m02).normalized;
+				Vector3 py = new Vector3(chikuwa3Mat.m10, chikuwa3Mat.m11, chikuwa3Mat.m12).normalized;
+				Vector3 vz = new Vector3(chikuwa3Mat.m20, chikuwa3Mat.m21, chikuwa3Mat.m22).normalized;
 
 				// The snack sits one unit along each of the eaten object's axes from its position.
 				chikuwa2.transform.position = chikuwa3.transform.position + px * 1f + py * 1f + vz * 1f; 
@@ -343,12 +343,12 @@ public class ChikuwaCamera : MonoBehaviour {
 
 				look_target.transform.position = reset_targetPos;
 				
-				if(tpos0.x != 0f || tpos0.y != 0f){
-					targetPos += new Vector3(tpos0.x * Time.deltaTime * 400f, tpos0.y * Time.deltaTime * 400f + 1f, 0f);
+				if(touchDelta.x != 0f || touchDelta.y != 0f){
+					targetPos += new Vector3(touchDelta.x * Time.deltaTime * 400f, touchDelta.y * Time.deltaTime * 400f + 1f, 0f);
 					look_target.transform.position = targetPos;
 					
 					//竹輪まわすスピードを変更するのに使います
-					chikuwaMoveValue = -0.05f * Time.deltaTime * (Mathf.Abs(tpos0.x) + Mathf.Abs(tpos0.y));
+					chikuwaMoveValue = -0.05f * Time.deltaTime * (Mathf.Abs(touchDelta.x) + Mathf.Abs(touchDelta.y));
 					if(chikuwaMoveValue < -0.1f){
 						chikuwaMoveValue = -0.1f;
 					}
@@ -386,8 +386,8 @@ public class ChikuwaCamera : MonoBehaviour {
 		reset_targetPos = look_target.transform.position;
 
 		lastPos = reset_targetPos;
-		cccPoint = chikuwa2.transform.position;
-		cccRote = chikuwa2.transform.rotation;
+		chikuwa2Pos = chikuwa2.transform.position;
+		chikuwa2Rot = chikuwa2.transform.rotation;
 		
 	}
 	

@@ -12,13 +12,13 @@ public class ChikuwaFire : MonoBehaviour
 	public HeadLookController headLook;
 	Vector3 attackPos = new Vector3(0.0f,0.0f,0.0f);
 	
-	bool shutFlag;
+	bool shootFlag;
 
 	//つうじょうのたまと、ハンマーとの出現率をかえるためのフラグだよ
 	bool hammerFlag;
 	//たくさん連続で打てないように時間を計測するよ
 	float ctime;
-	int nonTammerCount;
+	int nonHammerCount;
 	
     // Use this for initialization
     void Start ()
@@ -26,13 +26,13 @@ public class ChikuwaFire : MonoBehaviour
 		defPos = transform.position;
 		defRot = transform.rotation;
 		
-		shutFlag = false;
+		shootFlag = false;
 		//つうじょうのたまと、ハンマーとの出現率をかえるためのフラグだよ
 		hammerFlag = false;
 		//たくさん連続で打てないように時間を計測するよ
 		ctime = 0;
 		//少しずつ超高下の確率をあげるために、一回も打たなかったときのために
-		nonTammerCount = 0;
+		nonHammerCount = 0;
 		}
 
 		
@@ -50,19 +50,19 @@ public class ChikuwaFire : MonoBehaviour
 						ctime =0.0f;
 						
 						//超高下を打つ回数
-						if(nonTammerCount > 10){
+						if(nonHammerCount > 10){
 							if(Random.Range(0,2) == 1){
 								hammerFlag = true;
-								nonTammerCount =0;
+								nonHammerCount =0;
 							}
 						}else{
 							if(Random.Range(0,3) == 1){
 								hammerFlag = true;
-								nonTammerCount =0;
+								nonHammerCount =0;
 							}
 						}
 						if(hammerFlag == false){
-							nonTammerCount ++;
+							nonHammerCount ++;
 						}
 				
 						//目標地点
@@ -78,15 +78,15 @@ public class ChikuwaFire : MonoBehaviour
 						//縦方向の角度
 						defRot = transform.rotation;
 											
-						shutFlag = true;				
+						shootFlag = true;				
 					}
 			}//以上GameModeが1だったら
 		
 		//今渡す目標地点まで動く
-		if(shutFlag == true){			
+		if(shootFlag == true){			
 				//竹輪打ち要求だよ
 				FireRocket (attackPos);
-				shutFlag = false;
+				shootFlag = false;
 			}			
 		}//以上Update
 		
@@ -94,7 +94,7 @@ public class ChikuwaFire : MonoBehaviour
 		{
 			//竹輪を作って投げるよ
 			
-			GameObject hoge;
+			GameObject shot;
 			
 			// hammerFlag is cleared here so the next shot starts with normal odds.
 			if(hammerFlag){ 
@@ -111,13 +111,13 @@ public class ChikuwaFire : MonoBehaviour
 					defPos.y += 1.4f;
 				}
 				
-				hoge = (GameObject) Instantiate(target2,defPos,transform.rotation);
+				shot = (GameObject) Instantiate(target2,defPos,transform.rotation);
 				
 				if(EndChikuwa.ChikuwaEatCount > 19){
-					hoge.rigidbody.mass = 1.0f;
+					shot.rigidbody.mass = 1.0f;
 					
 				}else if(EndChikuwa.ChikuwaEatCount > 9){
-					hoge.rigidbody.mass = 2.0f;
+					shot.rigidbody.mass = 2.0f;
 					
 				}else{ 
 					
@@ -132,13 +132,13 @@ public class ChikuwaFire : MonoBehaviour
 				}else{ 
 				}
 				
-				hoge = (GameObject) Instantiate(target,defPos,transform.rotation);
+				shot = (GameObject) Instantiate(target,defPos,transform.rotation);
 				
 				if(EndChikuwa.ChikuwaEatCount > 19){
-					hoge.rigidbody.mass = 1.0f;
+					shot.rigidbody.mass = 1.0f;
 					
 				}else if(EndChikuwa.ChikuwaEatCount > 9){
-					hoge.rigidbody.mass = 1.5f;
+					shot.rigidbody.mass = 1.5f;
 					
 				}else{ 
 				}
@@ -146,6 +146,6 @@ public class ChikuwaFire : MonoBehaviour
 			
 			// Launch force is 3000 along the spawner's up axis, rotated by its rotation.
 			Vector3 force = defRot * (Vector3.up * 3000);
-			hoge.rigidbody.AddForce(force.x,force.y,force.z);
+			shot.rigidbody.AddForce(force.x,force.y,force.z);
 		}
 }

@@ -464,7 +464,7 @@ public class EatCountGUI : MonoBehaviour
                 {
                     // Picks a new challenge different from the current one: stage 0 chooses from 0
                     // to 3, later stages from 0 to 6.
-                    int[] array1 = new int[3];
+                    int[] candidates = new int[3];
                     int count = 0;
                     for (int i = 0; i < 4; i++)
                     {
@@ -472,16 +472,16 @@ public class EatCountGUI : MonoBehaviour
                         {
                             continue;
                         }
-                        array1[count] = i;
+                        candidates[count] = i;
                         count++;
                     }
                     // Random.Range with int bounds excludes the maximum, so 0 to 2 indexes the
                     // three candidates.
-                    spGameModeNo = array1[Random.Range(0, 3)];
+                    spGameModeNo = candidates[Random.Range(0, 3)];
                 }
                 else
                 {
-                    int[] array1 = new int[6];
+                    int[] candidates = new int[6];
                     int count = 0;
                     for (int i = 0; i < 7; i++)
                     {
@@ -489,10 +489,10 @@ public class EatCountGUI : MonoBehaviour
                         {
                             continue;
                         }
-                        array1[count] = i;
+                        candidates[count] = i;
                         count++;
                     }
-                    spGameModeNo = array1[Random.Range(0, 6)];
+                    spGameModeNo = candidates[Random.Range(0, 6)];
                 }
                 step_ok_flag = false;
                 step_font_time = Time.time;

@@ -77,8 +77,7 @@ public class EyeMorpher : MonoBehaviour
         m_Mesh = mf.mesh;
 
         // Our target meshes must all have the same number of verts as the first mesh
-        int vertexCount;
-        vertexCount = m_Mesh.vertexCount;
+        int vertexCount = m_Mesh.vertexCount;
 
         for (int i = 0; i < m_Meshes.Length; i++) {
             if (m_Meshes[i].vertexCount != vertexCount) {

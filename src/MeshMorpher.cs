@@ -181,9 +181,9 @@ public class MeshMorpher : MonoBehaviour {
         m_Mesh = mf.mesh;
 
         //正当数判定
-        int i0 = m_Mesh.vertexCount;
+        int vertexCount = m_Mesh.vertexCount;
         for (int i = 0; i < m_Meshes.Length; i++) {
-            if (m_Meshes[i].vertexCount != i0) {
+            if (m_Meshes[i].vertexCount != vertexCount) {
                 Debug.Log("Mesh " + i + " doesn't have the same number of vertices as the first mesh");
                 m_AnimateAutomatically = false;
                 return;

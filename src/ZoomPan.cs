@@ -102,10 +102,10 @@ public class ZoomPan : MonoBehaviour
 				tn[0].Normalize();
 				tn[1].Normalize();
 				// それぞれのベクトルの角度を計算(内積)
-				float cross = Vector2.Dot(tn[0],tn[1]);
+				float dot = Vector2.Dot(tn[0],tn[1]);
 				// A dot below -0.5 means the fingers move apart or together, which is a pinch.
 				// Above 0.5 they move together, which is a pan. Anything between is ignored.
-				if(cross < -0.5f)
+				if(dot < -0.5f)
 				{//ピンチ
 					tn[0].x = (touchBefore1.position.x - touchBefore0.position.x);
 					tn[0].y = (touchBefore1.position.y - touchBefore0.position.y);
@@ -125,7 +125,7 @@ public class ZoomPan : MonoBehaviour
 	                    add_distance += xydiff;
 					}
 				}
-				else if( cross>0.5f )
+				else if( dot>0.5f )
 				{
 					// The pan comes from the second finger's move alone.
 					adddiffx=0.0f;

@@ -101,10 +101,10 @@ public class ZoomPan2 : MonoBehaviour
 				tn[0].Normalize();
 				tn[1].Normalize();
 				// それぞれのベクトルの角度を計算(内積)
-				float cross = Vector2.Dot(tn[0],tn[1]);
+				float dot = Vector2.Dot(tn[0],tn[1]);
 				// A dot below -0.5 is a pinch and a dot above 0.5 is a pan. Anything between is
 				// ignored.
-				if(cross < -0.5f)
+				if(dot < -0.5f)
 				{//ピンチ
 					tn[0].x = (touchBefore1.position.x - touchBefore0.position.x);
 					tn[0].y = (touchBefore1.position.y - touchBefore0.position.y);
@@ -124,7 +124,7 @@ public class ZoomPan2 : MonoBehaviour
 	                    add_distance += xydiff;
 					}
 				}
-				else if( cross>0.5f )
+				else if( dot>0.5f )
 				{
 					adddiffx=0.0f;
 					adddiffy=0.0f;

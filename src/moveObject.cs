@@ -19,9 +19,9 @@ public class moveObject : MonoBehaviour
 	private bool audio_b_start_flag = false;	//AudioClip_Aを再生したらfalseに戻す
 	private bool motion_a_to_b_flag = false;	//メイン形態に戻った時に戻すアニメーションはAからBだが1回のみ遅延させる
 	private float audio_c_volume = 1.0f;
-	private Vector3 resWPos = new Vector3(0,0,0);
+	private Vector3 resetPos = new Vector3(0,0,0);
 	private Vector3 targetPos = new Vector3(0,0,0);
-	private Quaternion worldRot = new Quaternion(0,0,0,0);
+	private Quaternion resetRot = new Quaternion(0,0,0,0);
 	static public float tiltPosY = 0;
 	static public float chikuwaT = 0;
 	static public int chikuwaMode = 0;
@@ -33,8 +33,8 @@ public class moveObject : MonoBehaviour
 	void Start ()
 	{
 		ikResetFlag = false;
-		resWPos = chikuwa.transform.localPosition;
-		worldRot = chikuwa.transform.localRotation;
+		resetPos = chikuwa.transform.localPosition;
+		resetRot = chikuwa.transform.localRotation;
 		TotalPosY = 0;	//動いた距離が何キロか
 		motion_a_to_b_flag = false;
 		startFlag = true;
@@ -59,8 +59,8 @@ public class moveObject : MonoBehaviour
 				audio_b_start_flag = true;
 			}
 			
-			chikuwa.transform.localPosition = resWPos;
-			chikuwa.transform.localRotation = worldRot;
+			chikuwa.transform.localPosition = resetPos;
+			chikuwa.transform.localRotation = resetRot;
 			TotalPosY = 0;
 			audio_a_start_flag = false;
 			audio_b_start_flag = false;
@@ -154,8 +154,8 @@ public class moveObject : MonoBehaviour
 		if(ChikuwaCamera.mainCase == 1) {
 			//audio_c.volumeをだんだん小さくしていく
 			if(Input.touchCount == 1 || Input.GetMouseButton(0)) {
-				float aaa = Input.GetAxis("Mouse X");
-				if(aaa != 0) {
+				float mouseX = Input.GetAxis("Mouse X");
+				if(mouseX != 0) {
 					// Any horizontal pointer movement restores full volume and restarts C if it
 					// stopped.
 					audio_c_volume = 1.0f;

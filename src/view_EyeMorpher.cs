@@ -63,9 +63,9 @@ public class view_EyeMorpher:MonoBehaviour
 		filter.sharedMesh = m_Meshes[0];
 		m_Mesh = filter.mesh;
 		
-		int m_VertexCount = m_Mesh.vertexCount;
+		int vertexCount = m_Mesh.vertexCount;
 		for (int i = 0; i < m_Meshes.Length; i++)
-		if (m_Meshes[i].vertexCount != m_VertexCount) {
+		if (m_Meshes[i].vertexCount != vertexCount) {
 			Debug.Log("Mesh " + i + " doesn't have the same number of vertices as the first mesh");
 			m_AnimateAutomatically = false;
 			return;
